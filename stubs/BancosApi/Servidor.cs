@@ -112,13 +112,7 @@ public static class Servidor
         });
 
         // Caixa
-        app.MapPost("/caixa/token", async (HttpRequest r, Estado e) =>
-        {
-            var f = r.HasFormContentType ? await r.ReadFormAsync() : FormCollection.Empty;
-            var falta = Falta(x => f[x], "grant_type", "client_id", "client_secret");
-            return falta != null ? Erro(400, "campo obrigatório ausente: " + falta)
-                : f["grant_type"] != "client_credentials" ? Erro(400, "grant_type deve ser client_credentials") : Token(e);
-        });
+        app.MapPost("/caixa/token", (HttpRequest r, Estado e) => TokenPorFormulario(r, e, "grant_type", "client_id", "client_secret"));
 
         app.MapPost("/caixa/cobranca-bancaria/v4/beneficiarios/{id}/boletos", async (string id, HttpRequest r, Estado e) =>
         {
@@ -143,13 +137,7 @@ public static class Servidor
         });
 
         // Sicoob
-        app.MapPost("/sicoob/token", async (HttpRequest r, Estado e) =>
-        {
-            var f = r.HasFormContentType ? await r.ReadFormAsync() : FormCollection.Empty;
-            var falta = Falta(x => f[x], "client_id", "grant_type");
-            return falta != null ? Erro(400, "campo obrigatório ausente: " + falta)
-                : f["grant_type"] != "client_credentials" ? Erro(400, "grant_type deve ser client_credentials") : Token(e);
-        });
+        app.MapPost("/sicoob/token", (HttpRequest r, Estado e) => TokenPorFormulario(r, e, "client_id", "grant_type"));
 
         app.MapPost("/sicoob/boletos", async (HttpRequest r, Estado e) =>
         {
@@ -262,6 +250,15 @@ public static class Servidor
         var token = Convert.ToHexString(Guid.NewGuid().ToByteArray()) + Convert.ToHexString(Guid.NewGuid().ToByteArray());
         e.Tokens[token] = true;
         return Results.Json(new { access_token = token, token_type = "Bearer", expires_in = 3600 });
+    }
+
+    /// <summary>A token for a client_credentials form that carries every field named.</summary>
+    static async Task<IResult> TokenPorFormulario(HttpRequest r, Estado e, params string[] campos)
+    {
+        var f = r.HasFormContentType ? await r.ReadFormAsync() : FormCollection.Empty;
+        var falta = Falta(x => f[x], campos);
+        return falta != null ? Erro(400, "campo obrigatório ausente: " + falta)
+            : f["grant_type"] != "client_credentials" ? Erro(400, "grant_type deve ser client_credentials") : Token(e);
     }
 
     static IResult Erro(int status, string mensagem) => Results.Json(new { mensagem }, statusCode: status);
