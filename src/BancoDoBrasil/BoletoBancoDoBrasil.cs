@@ -47,10 +47,11 @@ namespace dalmera.Bancos.BancoDoBrasil
                 request.AddHeader("Authorization", "Bearer " + token);
 
                 // Pads day and month to two digits by hand, so 5 March 2024 becomes "05.03.2024".
-                // The issue date uses the local clock at call time.
-                var dia = DateTime.Now.Day > 9 ? DateTime.Now.Day.ToString() : string.Format("0{0}", DateTime.Now.Day);
-                var mes = DateTime.Now.Month > 9 ? DateTime.Now.Month.ToString() : string.Format("0{0}", DateTime.Now.Month);
-                var ano = DateTime.Now.Year.ToString();
+                // The issue date uses the local clock, read once at call time.
+                var agora = DateTime.Now;
+                var dia = agora.Day > 9 ? agora.Day.ToString() : string.Format("0{0}", agora.Day);
+                var mes = agora.Month > 9 ? agora.Month.ToString() : string.Format("0{0}", agora.Month);
+                var ano = agora.Year.ToString();
 
                 // The due date is formatted the same way, day.month.year with dots, for example 9
                 // January 2025 gives "09.01.2025".
@@ -65,9 +66,9 @@ namespace dalmera.Bancos.BancoDoBrasil
                 data.codigoModalidade = codigoModalidade;
                 data.dataEmissao = dia + "." + mes + "." + ano;
                 data.dataVencimento = diaV + "." + mesV + "." + anoV;
-                // VALOR goes through double into float, so amounts with many digits can lose
-                // precision; a value Convert cannot parse throws and ends in the catch.
-                data.valorOriginal = (float)Convert.ToDouble(entidadeBoletoHibrido.VALOR);
+                // VALOR goes through double, which keeps the cents of large amounts; a value Convert
+                // cannot parse throws and ends in the catch.
+                data.valorOriginal = Convert.ToDouble(entidadeBoletoHibrido.VALOR);
                 data.codigoAceite = codigoAceite;
                 data.codigoTipoTitulo = codigoTipoTitulo;
                 data.indicadorPermissaoRecebimentoParcial = indicadorPermissaoRecebimentoParcial;

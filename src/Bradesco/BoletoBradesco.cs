@@ -88,11 +88,12 @@ namespace dalmera.Bancos.Bradesco
             try
             {
                 /*dados gerar boleto*/
-                var diaemissao = DateTime.Now.Day > 9 ? Convert.ToString(DateTime.Now.Day) : $"0{DateTime.Now.Day}";
+                var agora = DateTime.Now;
+                var diaemissao = agora.Day > 9 ? Convert.ToString(agora.Day) : $"0{agora.Day}";
                 // Day and month are zero-padded to two digits, so a day of 5 becomes 05 and both
-                // dates below read dd.MM.yyyy. The issue date is the local clock at call time.
-                var mesemissao = DateTime.Now.Month > 9 ? Convert.ToString(DateTime.Now.Month) : $"0{DateTime.Now.Month}";
-                var anoemissao = Convert.ToString(DateTime.Now.Year);
+                // dates below read dd.MM.yyyy. The issue date is the local clock, read once at call time.
+                var mesemissao = agora.Month > 9 ? Convert.ToString(agora.Month) : $"0{agora.Month}";
+                var anoemissao = Convert.ToString(agora.Year);
                 // The due date comes from the slip and is formatted the same way.
                 var diavencimento = entidadeBoletoHibrido.DATAVENCIMENTO.Day > 9 ? Convert.ToString(entidadeBoletoHibrido.DATAVENCIMENTO.Day) : $"0{entidadeBoletoHibrido.DATAVENCIMENTO.Day}";
                 var mesvencimento = entidadeBoletoHibrido.DATAVENCIMENTO.Month > 9 ? Convert.ToString(entidadeBoletoHibrido.DATAVENCIMENTO.Month) : $"0{entidadeBoletoHibrido.DATAVENCIMENTO.Month}";

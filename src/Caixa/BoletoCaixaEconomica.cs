@@ -35,10 +35,11 @@ namespace dalmera.Bancos.Caixa
                 request.AddHeader("apikey", apiKey);
 
                 // Zero-pads to two digits, e.g. day 5 gives "05"; the date is read from the local
-                // clock several times, so a call around midnight can mix days.
-                var diaEmissao = System.DateTime.Now.Day > 9 ? System.DateTime.Now.Day.ToString() : string.Format("0{0}", System.DateTime.Now.Day);
-                var mesEmissao = System.DateTime.Now.Month > 9 ? System.DateTime.Now.Month.ToString() : string.Format("0{0}", System.DateTime.Now.Month);
-                var anoEmissao = System.DateTime.Now.Year.ToString();
+                // clock once, so a call around midnight cannot mix days.
+                var agora = System.DateTime.Now;
+                var diaEmissao = agora.Day > 9 ? agora.Day.ToString() : string.Format("0{0}", agora.Day);
+                var mesEmissao = agora.Month > 9 ? agora.Month.ToString() : string.Format("0{0}", agora.Month);
+                var anoEmissao = agora.Year.ToString();
 
                 // Due date formatted as yyyy-MM-dd, e.g. 3 Feb 2025 gives "2025-02-03".
                 var diaVencimento = entidadeBoletoHibrido.DATAVENCIMENTO.Day > 9 ? entidadeBoletoHibrido.DATAVENCIMENTO.Day.ToString() : string.Format("0{0}", entidadeBoletoHibrido.DATAVENCIMENTO.Day);

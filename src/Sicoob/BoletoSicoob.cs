@@ -50,10 +50,11 @@ namespace dalmera.Bancos.Sicoob
                     client.DefaultRequestHeaders.Add("Accept", "application/json");
                     client.DefaultRequestHeaders.Add("client_id", clientId);
                     // Zero-pads day and month so the date is yyyy-MM-dd; for example 5 March 2024
-                    // gives "2024-03-05". The issue date is the local machine's current date.
-                    string dia = DateTime.Now.Day > 9 ? DateTime.Now.Day.ToString() : $"0{DateTime.Now.Day}";
-                    string mes = DateTime.Now.Month > 9 ? DateTime.Now.Month.ToString() : $"0{DateTime.Now.Month}";
-                    string ano = DateTime.Now.Year.ToString();
+                    // gives "2024-03-05". The issue date is the local machine's current date, read once.
+                    DateTime agora = DateTime.Now;
+                    string dia = agora.Day > 9 ? agora.Day.ToString() : $"0{agora.Day}";
+                    string mes = agora.Month > 9 ? agora.Month.ToString() : $"0{agora.Month}";
+                    string ano = agora.Year.ToString();
 
                     string diaVencimento = entidadeBoletoHibrido.DATAVENCIMENTO.Day > 9 ? entidadeBoletoHibrido.DATAVENCIMENTO.Day.ToString() : $"0{entidadeBoletoHibrido.DATAVENCIMENTO.Day}";
                     string mesVencimento = entidadeBoletoHibrido.DATAVENCIMENTO.Month > 9 ? entidadeBoletoHibrido.DATAVENCIMENTO.Month.ToString() : $"0{entidadeBoletoHibrido.DATAVENCIMENTO.Month}";

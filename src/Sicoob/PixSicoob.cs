@@ -47,14 +47,14 @@ namespace dalmera.Bancos.Sicoob
                     TimeZoneInfo tzInfo = TimeZoneInfo.FindSystemTimeZoneById("E. South America Standard Time");
 
                     DateTime vencimento = DateTime.Now;
-                    // Both today and the due date are reduced to midnight, treated as UTC, shifted
-                    // to the same zone and moved forward one day. The shared offset cancels out in
-                    // the subtraction, leaving whole days between them.
-                    vencimento = TimeZoneInfo.ConvertTimeFromUtc(Convert.ToDateTime(vencimento.ToShortDateString()), tzInfo);
-                    DateTime hoje = vencimento.AddDays(1);
+                    // Now is taken on the clock of that zone; the due date, a day of that zone, is
+                    // reduced to midnight and moved forward one day, so the charge expires at the
+                    // end of its due day.
+                    vencimento = TimeZoneInfo.ConvertTime(vencimento, tzInfo);
+                    DateTime hoje = vencimento;
 
                     vencimento = entidadePix.DATAVENCIMENTO;
-                    vencimento = TimeZoneInfo.ConvertTimeFromUtc(Convert.ToDateTime(vencimento.ToShortDateString()), tzInfo);
+                    vencimento = Convert.ToDateTime(vencimento.ToShortDateString());
                     DateTime dataPix = vencimento.AddDays(1); // Adiciona um dia ao vencimento
 
                     // Calcula a diferença em segundos

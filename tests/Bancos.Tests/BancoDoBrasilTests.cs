@@ -36,6 +36,10 @@ public class BancoDoBrasilTests(BancosFixture fx)
 
         Assert.Equal(numero, (string)JObject.Parse(resposta)["numero"]);
         Assert.Equal("Empresa Pagadora Ltda", (string)fx.Estado.BancoDoBrasil[numero]["pagador"]!["nome"]);
+
+        var milhao = BancosFixture.Boleto();
+        milhao.VALOR = 1234567.89m;
+        Assert.Equal(1234567.89m, (decimal)fx.Estado.BancoDoBrasil[Incluir(fx, milhao, out _)]["valorOriginal"]!);
     }
 
     [Fact]

@@ -34,5 +34,6 @@ public class BradescoTests(BancosFixture fx)
         Assert.Equal("Empresa Pagadora Ltda", resultado.nomeSacado10);
         Assert.Equal(12345678000190L, resultado.cnpjSacado10);
         Assert.Equal("4321", (string)fx.Estado.Bradesco[resultado.ctitloCobrCdent]["ctitloCliCdent"]);
+        Assert.Equal(68542653101838L, JsonConvert.DeserializeObject<IncluirBoletosResult>("{\"cnpjSacador10\":68542653101838}")!.cnpjSacador10);
     }
 }

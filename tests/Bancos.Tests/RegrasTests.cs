@@ -55,8 +55,12 @@ public class RegrasTests(BancosFixture fx)
         var sicoob = SicoobTests.Incluir(fx, fx.Numero(), boleto);
         Assert.Equal(("2027-03-05", DateTime.Now.ToString("yyyy-MM-dd")), (sicoob.dataVencimento, sicoob.dataEmissao));
 
-        var pix = SicoobTests.CriarPix(fx, new entidadePix { DATAVENCIMENTO = DateTime.Today.AddDays(2), VALOR = 7.5m, CPFCNPJ = "12345678909", NOME = "Devedor", CHAVEPIX = "chave" });
-        Assert.Equal(("7.50", 2 * 86400), (pix.valor.original, pix.calendario.expiracao));
+        // A charge due today expires at the end of that day in Brasília (UTC-3).
+        var antes = DateTimeOffset.UtcNow;
+        var pix = SicoobTests.CriarPix(fx, new entidadePix { DATAVENCIMENTO = DateTime.Today, VALOR = 7.5m, CPFCNPJ = "12345678909", NOME = "Devedor", CHAVEPIX = "chave" });
+        var fimDoDia = new DateTimeOffset(DateTime.Today.AddDays(1).Ticks, TimeSpan.FromHours(-3));
+        Assert.Equal("7.50", pix.valor.original);
+        Assert.InRange(antes.AddSeconds(pix.calendario.expiracao), fimDoDia.AddSeconds(-5), fimDoDia.AddSeconds(1));
     }
 
     [Fact]

@@ -11,7 +11,7 @@ namespace dalmera.Bancos.BancoDoBrasil.Entidade
 		public int codigoModalidade { get; set; }
 		public string dataEmissao { get; set; }
 		public string dataVencimento { get; set; }
-		public float valorOriginal { get; set; }
+		public double valorOriginal { get; set; }
 		public string codigoAceite { get; set; }
 		public int codigoTipoTitulo { get; set; }
 		public string indicadorPermissaoRecebimentoParcial { get; set; }

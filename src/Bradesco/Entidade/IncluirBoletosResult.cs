@@ -46,7 +46,7 @@ namespace dalmera.Bancos.Bradesco.Entidade
         public string cepcSacado10 { get; set; }
         public string aceite10 { get; set; }
         public string enderecoEma10 { get; set; }
-        public int cnpjSacador10 { get; set; }
+        public long cnpjSacador10 { get; set; }
         public int cepSacador10 { get; set; }
         public int cepcSacador10 { get; set; }
         public int tp08Reg2 { get; set; }
