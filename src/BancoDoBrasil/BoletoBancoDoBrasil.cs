@@ -96,8 +96,7 @@ namespace dalmera.Bancos.BancoDoBrasil
             {
                 // Every failure, whatever its cause, gets the same fixed prefix with the exception
                 // message appended.
-                string ret = "1 - Erro ao anexar certificado!!! " + ex.Message;
-                retorno = ret;
+                retorno = "1 - Erro ao anexar certificado!!! " + ex.Message;
             }
 
             return retorno;
@@ -129,8 +128,7 @@ namespace dalmera.Bancos.BancoDoBrasil
             }
             catch (Exception ex)
             {
-                string ret = "1 - Erro ao anexar certificado!!! " + ex.Message;
-                retorno = ret;
+                retorno = "1 - Erro ao anexar certificado!!! " + ex.Message;
             }
 
             return retorno;
@@ -160,8 +158,7 @@ namespace dalmera.Bancos.BancoDoBrasil
             }
             catch (Exception ex)
             {
-                string ret = "1 - Erro ao anexar certificado!!! " + ex.Message;
-                retorno = ret;
+                retorno = "1 - Erro ao anexar certificado!!! " + ex.Message;
             }
 
             return retorno;
@@ -201,8 +198,7 @@ namespace dalmera.Bancos.BancoDoBrasil
             }
             catch (Exception ex)
             {
-                string ret = "1 - Erro ao anexar certificado!!! " + ex.Message;
-                retorno = ret;
+                retorno = "1 - Erro ao anexar certificado!!! " + ex.Message;
             }
 
             return retorno;

@@ -33,8 +33,7 @@ namespace dalmera.Bancos.BancoDoBrasil
             }
             catch (Exception ex)
             {
-                string ret = "1 - Erro ao anexar certificado!!! " + ex.Message;
-                retorno = ret;
+                retorno = "1 - Erro ao anexar certificado!!! " + ex.Message;
             }
 
             return retorno;

@@ -240,8 +240,7 @@ namespace dalmera.Bancos.Bradesco
             {
                 // Every exception, from a short input string to a network failure, is returned as
                 // text with the "1 - " prefix instead of propagating.
-                string erro = "1 - Erro ao anexar certificado!!! " + ex.Message;
-                retorno = erro;
+                retorno = "1 - Erro ao anexar certificado!!! " + ex.Message;
             }            
 
             return retorno;

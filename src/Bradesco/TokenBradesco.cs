@@ -28,8 +28,7 @@ namespace dalmera.Bancos.Bradesco
             }
             catch (Exception ex)
             {
-                string erro = "1 - Erro ao anexar certificado!!! " + ex.Message;
-                retorno = erro;
+                retorno = "1 - Erro ao anexar certificado!!! " + ex.Message;
             }
 
             return retorno;

@@ -119,9 +119,7 @@ namespace dalmera.Bancos.Caixa
             }
             catch (Exception ex)
             {
-                var erro = "Erro ao Incluir Boleto Caixa Economica" + ex.Message;
-
-                result = erro;
+                result = "Erro ao Incluir Boleto Caixa Economica" + ex.Message;
             }
 
             return result;
@@ -151,9 +149,7 @@ namespace dalmera.Bancos.Caixa
             {
                 // This error text is returned for any failure of the query, not only certificate
                 // errors.
-                var erro = "1 - Erro ao anexar certificado!!! " + ex.Message;
-
-                resuslt = erro;
+                resuslt = "1 - Erro ao anexar certificado!!! " + ex.Message;
             }
 
             return resuslt;
@@ -181,9 +177,7 @@ namespace dalmera.Bancos.Caixa
             }
             catch (Exception ex)
             {
-                var erro = "Erro ao Baixar Boleto Caixa Economica" + ex.Message;
-
-                result = erro;
+                result = "Erro ao Baixar Boleto Caixa Economica" + ex.Message;
             }
 
             return result;

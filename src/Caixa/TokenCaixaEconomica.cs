@@ -41,9 +41,7 @@ namespace dalmera.Bancos.Caixa
             }
             catch (Exception ex)
             {
-                var erro = "Erro Token Caixa Economica" + ex.Message;
-
-                result = erro;
+                result = "Erro Token Caixa Economica" + ex.Message;
             }
 
             return result;

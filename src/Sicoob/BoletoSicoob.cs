@@ -94,14 +94,12 @@ namespace dalmera.Bancos.Sicoob
                     var content = new StringContent(objParamSerializado, Encoding.UTF8, "application/json");
                     // .Result blocks the calling thread until the reply arrives.
                     HttpResponseMessage response = client.PostAsync(url, content).Result;
-                    string b = response.Content.ReadAsStringAsync().Result;
-                    result = b;
+                    result = response.Content.ReadAsStringAsync().Result;
                 }
             }
             catch (Exception e)
             {
-                string mensagemErro = "1 - Erro ao na API - Incluir boleto!!! " + e.Message;
-                result = mensagemErro;
+                result = "1 - Erro ao na API - Incluir boleto!!! " + e.Message;
             }
             return result;
         }
@@ -157,8 +155,7 @@ namespace dalmera.Bancos.Sicoob
             }
             catch (Exception e)
             {
-                string mensagemErro = "1 - Erro ao na API - Baixar boleto!!! " + e.Message;
-                result = mensagemErro;
+                result = "1 - Erro ao na API - Baixar boleto!!! " + e.Message;
             }
             return result;
         }
@@ -199,14 +196,12 @@ namespace dalmera.Bancos.Sicoob
 
                     HttpResponseMessage response = client.SendAsync(request).Result;
 
-                    string b = response.Content.ReadAsStringAsync().Result;
-                    result = b;
+                    result = response.Content.ReadAsStringAsync().Result;
                 }
             }
             catch (Exception e)
             {
-                string mensagemErro = "1 - Erro ao na API - Consultar boleto!!! " + e.Message;
-                result = mensagemErro;
+                result = "1 - Erro ao na API - Consultar boleto!!! " + e.Message;
             }
             return result;
         }

@@ -65,14 +65,12 @@ namespace dalmera.Bancos.Sicoob
 
                     var content = new StringContent(objParamSerializado, Encoding.UTF8, "application/json");
                     HttpResponseMessage response = client.PostAsync(url, content).Result;
-                    string b = response.Content.ReadAsStringAsync().Result;
-                    result = b;
+                    result = response.Content.ReadAsStringAsync().Result;
                 }
             }
             catch (Exception e)
             {
-                string mensagemErro = "1 - Erro ao na API - Solicitar a movimentação da carteira de cobrança registrada para beneficiário informado!!! " + e.Message;
-                result = mensagemErro;
+                result = "1 - Erro ao na API - Solicitar a movimentação da carteira de cobrança registrada para beneficiário informado!!! " + e.Message;
             }
             return result;
         }
@@ -110,14 +108,12 @@ namespace dalmera.Bancos.Sicoob
 
                     HttpResponseMessage response = client.GetAsync(url).Result;
 
-                    string b = response.Content.ReadAsStringAsync().Result;
-                    result = b;
+                    result = response.Content.ReadAsStringAsync().Result;
                 }
             }
             catch (Exception e)
             {
-                string mensagemErro = "1 - Erro ao na API - Consultar a situação da solicitação da movimentação!!! " + e.Message;
-                result = mensagemErro;
+                result = "1 - Erro ao na API - Consultar a situação da solicitação da movimentação!!! " + e.Message;
             }
             return result;
         }
@@ -153,14 +149,12 @@ namespace dalmera.Bancos.Sicoob
 
                     HttpResponseMessage response = client.GetAsync(url).Result;
 
-                    string b = response.Content.ReadAsStringAsync().Result;
-                    result = b;
+                    result = response.Content.ReadAsStringAsync().Result;
                 }
             }
             catch (Exception e)
             {
-                string mensagemErro = "1 - Erro ao na API - Download do(s) arquivo(s) de movimentação!!! " + e.Message;
-                result = mensagemErro;
+                result = "1 - Erro ao na API - Download do(s) arquivo(s) de movimentação!!! " + e.Message;
             }
             return result;
         }

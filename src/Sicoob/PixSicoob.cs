@@ -81,14 +81,12 @@ namespace dalmera.Bancos.Sicoob
 
                     var content = new StringContent(objParamSerializado, Encoding.UTF8, "application/json");
                     HttpResponseMessage response = client.PostAsync(url, content).Result;
-                    string b = response.Content.ReadAsStringAsync().Result;
-                    result = b;
+                    result = response.Content.ReadAsStringAsync().Result;
                 }
             }
             catch (Exception e)
             {
-                string mensagemErro = "1 - Erro ao na API - Incluir pix!!! " + e.Message;
-                result = mensagemErro;
+                result = "1 - Erro ao na API - Incluir pix!!! " + e.Message;
             }
             return result;
         }
@@ -139,8 +137,7 @@ namespace dalmera.Bancos.Sicoob
             }
             catch (Exception e)
             {
-                string mensagemErro = "1 - Erro ao na API - Baixar pix!!! " + e.Message;
-                result = mensagemErro;
+                result = "1 - Erro ao na API - Baixar pix!!! " + e.Message;
             }
             return result;
         }
@@ -187,14 +184,12 @@ namespace dalmera.Bancos.Sicoob
 
                     HttpResponseMessage response = client.SendAsync(request).Result;
 
-                    string b = response.Content.ReadAsStringAsync().Result;
-                    result = b;
+                    result = response.Content.ReadAsStringAsync().Result;
                 }
             }
             catch (Exception e)
             {
-                string mensagemErro = "1 - Erro ao na API - Consultar pix por data!!! " + e.Message;
-                result = mensagemErro;
+                result = "1 - Erro ao na API - Consultar pix por data!!! " + e.Message;
             }
             return result;
         }

@@ -65,9 +65,7 @@ namespace dalmera.Bancos.Sicoob
             }
             catch (Exception ex)
             {
-                var erro = "1 - Erro ao gerar o token!!! " + ex.Message;
-
-                accesToken = erro;
+                accesToken = "1 - Erro ao gerar o token!!! " + ex.Message;
             }
 
             return accesToken;
