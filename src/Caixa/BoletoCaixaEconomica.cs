@@ -131,7 +131,7 @@ namespace dalmera.Bancos.Caixa
 
         public string ListarBoletos(string url, string token, string apiKey, int idBeneficiario, long nossoNumero)
         {
-            string resuslt = string.Empty;
+            string result = string.Empty;
             try
             {
                 RestClient client = new RestClient(url);
@@ -143,16 +143,16 @@ namespace dalmera.Bancos.Caixa
 
                 RestResponse response = client.Execute(request);
 
-                resuslt = response.Content;
+                result = response.Content;
             }
             catch (Exception ex)
             {
                 // This error text is returned for any failure of the query, not only certificate
                 // errors.
-                resuslt = "1 - Erro ao anexar certificado!!! " + ex.Message;
+                result = "1 - Erro ao anexar certificado!!! " + ex.Message;
             }
 
-            return resuslt;
+            return result;
         }
 
         #endregion

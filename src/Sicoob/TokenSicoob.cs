@@ -18,7 +18,7 @@ namespace dalmera.Bancos.Sicoob
         /// </summary>
         public string GerarToken(string url, string clientId, string path, string certificadoSenha, string trustedServerCertPath, string typeScope)
         {
-            var accesToken = string.Empty;
+            var accessToken = string.Empty;
             var scopes = string.Empty;
 
             try
@@ -59,16 +59,16 @@ namespace dalmera.Bancos.Sicoob
 
                     // A non-JSON body throws and lands in the catch; a JSON body without
                     // access_token returns null.
-                    accesToken = jsonObject.access_token;
+                    accessToken = jsonObject.access_token;
                 }
 
             }
             catch (Exception ex)
             {
-                accesToken = "1 - Erro ao gerar o token!!! " + ex.Message;
+                accessToken = "1 - Erro ao gerar o token!!! " + ex.Message;
             }
 
-            return accesToken;
+            return accessToken;
         }
     }
 
