@@ -209,13 +209,11 @@ namespace dalmera.Bancos.Bradesco
                 var data = JsonConvert.SerializeObject(incluirBoletos);
 
                 // Monta envio para api bradesco                
-                var timestamp = timeStamp;
-                // alg travels only as the X-Brad-Algorithm header; it is not passed to the signer.
-                var alg = algorithm;
+                // algorithm travels only as the X-Brad-Algorithm header; it is not passed to the signer.
                 // The signature covers this exact body string with the timestamp and jti. The body
                 // and headers below must carry these same values, so data must not change after
                 // this line.
-                var signed = Signer.CreateXBradSignature(token, timestamp, data, jti, certificate);
+                var signed = Signer.CreateXBradSignature(token, timeStamp, data, jti, certificate);
 
                 var client = new RestClient(url);
                 // ExecutePost below sends a POST whatever Method is given here; url is the whole
@@ -226,8 +224,8 @@ namespace dalmera.Bancos.Bradesco
                 request.AddHeader("X-Brad-Signature", signed);
                 // jti serves as the nonce and must equal the value signed.
                 request.AddHeader("X-Brad-Nonce", jti);
-                request.AddHeader("X-Brad-Timestamp", timestamp);
-                request.AddHeader("X-Brad-Algorithm", alg);
+                request.AddHeader("X-Brad-Timestamp", timeStamp);
+                request.AddHeader("X-Brad-Algorithm", algorithm);
                 request.AddHeader("cpf-cnpj", cpfCnpj);
                 request.AddHeader("access-token", accessToken);
                 // The body is the signed string, unchanged.

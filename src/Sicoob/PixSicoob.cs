@@ -46,15 +46,12 @@ namespace dalmera.Bancos.Sicoob
                     // FindSystemTimeZoneById throws and the call returns the error message.
                     TimeZoneInfo tzInfo = TimeZoneInfo.FindSystemTimeZoneById("E. South America Standard Time");
 
-                    DateTime vencimento = DateTime.Now;
                     // Now is taken on the clock of that zone; the due date, a day of that zone, is
                     // reduced to midnight and moved forward one day, so the charge expires at the
                     // end of its due day.
-                    vencimento = TimeZoneInfo.ConvertTime(vencimento, tzInfo);
-                    DateTime hoje = vencimento;
+                    DateTime hoje = TimeZoneInfo.ConvertTime(DateTime.Now, tzInfo);
 
-                    vencimento = entidadePix.DATAVENCIMENTO;
-                    vencimento = Convert.ToDateTime(vencimento.ToShortDateString());
+                    DateTime vencimento = Convert.ToDateTime(entidadePix.DATAVENCIMENTO.ToShortDateString());
                     DateTime dataPix = vencimento.AddDays(1); // Adiciona um dia ao vencimento
 
                     // Calcula a diferença em segundos
